@@ -1,0 +1,373 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace VFDSetup
+{
+    /// <summary>
+    /// Serialization stores the private fields by name. Renaming or retyping a field changes what
+    /// older saved data maps to.
+    /// </summary>
+    [Serializable]
+    public class APM
+    {
+        /// <summary>
+        /// Every scalar is copied, and each setpoint array is rebuilt at ten slots. The copy shares
+        /// no array with the input, so later edits to one instance do not show in the other.
+        /// </summary>
+        public APM(APM input)
+        {
+            id = input.id;
+            voltage = input.voltage;
+            ts = input.ts;
+            limit_1 = input.limit_1;
+            limit_2 = input.limit_2;
+            p1Max = input.p1Max;
+            p1Max_zoom = input.p1Max_zoom;
+            currentRange = input.currentRange;
+            maxFrequency = input.maxFrequency;
+            minFrequency = input.minFrequency;
+            divider = input.divider;
+            frequencyInput = input.frequencyInput;
+            blocking = input.blocking;
+            blockingTime = input.blockingTime;
+            dFdt = input.dFdt;
+            kWh = input.kWh;
+            reset_kWh = input.reset_kWh;
+            noOfSetpoints = input.noOfSetpoints;
+
+            // Fresh arrays of fixed length 10 hold up to ten setpoints. All accessors check bounds
+            // against this length, not against noOfSetpoints.
+            points_Power = new int[10];
+            points_Frequency = new int[10];
+            powerSetpoints_Max = new int[10];
+            powerSetpoints_Min = new int[10];
+            freqSetpoints_Max = new int[10];
+            freqSetpoints_Min = new int[10];
+            responsTimes_Max = new int[10];
+            responsTimes_Min = new int[10];
+
+            // Only the first noOfSetpoints slots are copied; the rest keep the 0 that new int[10]
+            // gives them. With noOfSetpoints = 3, slots 3 to 9 read back as 0, not as the source's
+            // values.
+            for (int i = 0; i < noOfSetpoints; i++)
+            {
+                // A slot the source array is too short to hold is filled with -1, the same value
+                // the getters return past the end. So a copy never throws because a source array
+                // is short.
+                points_Frequency[i] = (i < input.points_Frequency.Length ? input.points_Frequency[i] : -1);
+                points_Power[i] = (i < input.points_Power.Length ? input.points_Power[i] : -1);
+                powerSetpoints_Max[i] = (i < input.powerSetpoints_Max.Length ? input.powerSetpoints_Max[i] : -1);
+                powerSetpoints_Min[i] = (i < input.powerSetpoints_Min.Length ? input.powerSetpoints_Min[i] : -1);
+                freqSetpoints_Max[i] = (i < input.freqSetpoints_Max.Length ? input.freqSetpoints_Max[i] : -1);
+                freqSetpoints_Min[i] = (i < input.freqSetpoints_Min.Length ? input.freqSetpoints_Min[i] : -1);
+                responsTimes_Max[i] = (i < input.responsTimes_Max.Length ? input.responsTimes_Max[i] : -1);
+                responsTimes_Min[i] = (i < input.responsTimes_Min.Length ? input.responsTimes_Min[i] : -1);
+            }
+        }
+
+        /// <summary>
+        /// Defaults for a new controller. minFrequency is not assigned here, so it starts at 0, and
+        /// every setpoint slot starts at 0.
+        /// </summary>
+        public APM()
+        {
+            id = "";
+            voltage = 2;
+            // ts starts at _DEFAULT_MIN (20).
+            ts = _DEFAULT_MIN;
+            limit_1 = 1;
+            limit_2 = 1;
+            p1Max = 692;
+            p1Max_zoom = 100;
+            currentRange = 2;
+            maxFrequency = 5;
+            divider = 1;
+            frequencyInput = 0;
+            blocking = 0;
+            blockingTime = 250;
+            dFdt = 5;
+            kWh = 0;
+            reset_kWh = false;
+            // Five of the ten setpoint slots count as in use by default.
+            noOfSetpoints = 5;
+
+            points_Power = new int[10];
+            points_Frequency = new int[10];
+            powerSetpoints_Max = new int[10];
+            powerSetpoints_Min = new int[10];
+            freqSetpoints_Max = new int[10];
+            freqSetpoints_Min = new int[10];
+            responsTimes_Max = new int[10];
+            responsTimes_Min = new int[10];
+
+            points_Frequency[0] = 0;
+        }
+
+        /// <summary>
+        /// Public default bounds shared with callers: 80 for max, 20 for min, and 2 for
+        /// _DEFAULT_TR.
+        /// </summary>
+        public const int _DEFAULT_MAX = 80;
+        public const int _DEFAULT_MIN = 20;
+        public const int _DEFAULT_TR = 2;
+
+        private string id;
+        private int voltage;
+        private int ts;
+        private int limit_1;
+        private int limit_2;
+        private int p1Max;
+        private int p1Max_zoom;
+        private int currentRange;
+        private int maxFrequency;
+        private int divider;
+        private int frequencyInput;
+        private int blocking;
+        private int blockingTime;
+        private int dFdt;
+        private int kWh;
+        private bool reset_kWh;
+        private int noOfSetpoints;
+        private int minFrequency;
+        
+        
+        //Set points:
+        int[] points_Frequency, points_Power;
+        int[] powerSetpoints_Max, powerSetpoints_Min, freqSetpoints_Max, freqSetpoints_Min;
+        int[] responsTimes_Max, responsTimes_Min;
+
+        public string Id
+        {
+            get { return id; }
+            set { id = value; }
+        }
+
+        public int Voltage
+        {
+            get { return voltage; }
+            set { voltage = value; }
+        }
+
+        public int Ts
+        {
+            get { return ts; }
+            set { ts = value; }
+        }
+        public int Limit_1
+        {
+            get { return limit_1; }
+            set { limit_1 = value; }
+        }
+        public int Limit_2
+        {
+            get { return limit_2; }
+            set { limit_2 = value; }
+        }
+        public int P1Max
+        {
+            get { return p1Max; }
+            set { p1Max = value; }
+        }
+        public int P1Max_zoom
+        {
+            get { return p1Max_zoom; }
+            set { p1Max_zoom = value; }
+        }
+        public int CurrentRange
+        {
+            get { return currentRange; }
+            set { currentRange = value; }
+        }
+        public int MaxFrequency
+        {
+            get { return maxFrequency; }
+            set { maxFrequency = value; }
+        }
+        public int Divider
+        {
+            get { return divider; }
+            set { divider = value; }
+        }
+        public int FrequencyInput
+        {
+            get { return frequencyInput; }
+            set { frequencyInput = value; }
+        }
+        public int Blocking
+        {
+            get { return blocking; }
+            set { blocking = value; }
+        }
+        public int BlockingTime
+        {
+            get { return blockingTime; }
+            set { blockingTime = value; }
+        }
+        public int DFdt
+        {
+            get { return dFdt; }
+            set { dFdt = value; }
+        }
+        public int KWh
+        {
+            get { return kWh; }
+            set { kWh = value; }
+        }
+        public int NoOfSetpoints
+        {
+            get { return noOfSetpoints; }
+            set { noOfSetpoints = value; }
+        }
+        public int MinFrequency
+        {
+            get { return minFrequency; }
+            set { minFrequency = value; }
+        }
+
+        /// <summary>
+        /// An index at or past the array length gives -1 instead of throwing. A negative index is
+        /// not checked here and raises the array's own IndexOutOfRangeException.
+        /// </summary>
+        public int get_Points_Frequency(int index)
+        {
+            if (index >= points_Frequency.Length)
+                return -1;
+
+            return points_Frequency[index];
+        }
+        /// <summary>
+        /// Past the end, this throws a plain Exception, unlike the getter, which returns -1.
+        /// Callers that read and write the same index see different behaviour out of range.
+        /// </summary>
+        public void set_Points_Frequency(int index, int value)
+        {
+            if (index >= points_Frequency.Length)
+                throw new Exception("Index out of range (points_Frequency)");
+
+            points_Frequency[index] = value;
+        }
+        public int get_Points_Power(int index)
+        {
+            if (index >= points_Power.Length)
+                return -1;
+
+            return points_Power[index];
+        }
+        public void set_Points_Power(int index,int value)
+        {
+            if (index >= points_Power.Length)
+                throw new Exception("Index out of range (points_Power)");
+
+            points_Power[index] = value;
+        }
+
+        /// <summary>
+        /// The getter and setter pairs below follow the same rule: reads past the end return -1,
+        /// and writes past the end throw.
+        /// </summary>
+        public int get_PowerSetpoints_Max(int index)
+        {
+            if (index >= powerSetpoints_Max.Length)
+                return -1;
+
+            return powerSetpoints_Max[index];
+        }
+        public void set_PowerSetpoints_Max(int index, int value)
+        {
+            if (index >= powerSetpoints_Max.Length)
+                throw new Exception("Index out of range (powerSetpoints_Max)");
+            powerSetpoints_Max[index] = value;
+        }
+        public int get_PowerSetpoints_Min(int index)
+        {
+            if (index >= powerSetpoints_Min.Length)
+                return -1;
+
+            return powerSetpoints_Min[index];
+        }
+        public void set_PowerSetpoints_Min(int index, int value)
+        {
+            if (index >= powerSetpoints_Min.Length)
+                throw new Exception("Index out of range (powerSetpoints_Min)");
+            powerSetpoints_Min[index] = value;
+        }
+
+        public int get_FreqSetpoints_Max(int index)
+        {
+            if (index >= freqSetpoints_Max.Length)
+                return -1;
+
+            return freqSetpoints_Max[index];
+        }
+        public void set_FreqSetpoints_Max(int index, int value)
+        {
+            if (index >= freqSetpoints_Max.Length)
+                throw new Exception("Index out of range (freqSetpoints_Max)");
+            freqSetpoints_Max[index] = value;
+        }
+        public int get_FreqSetpoints_Min(int index)
+        {
+            if (index >= freqSetpoints_Min.Length)
+                return -1;
+
+            return freqSetpoints_Min[index];
+        }
+        public void set_FreqSetpoints_Min(int index, int value)
+        {
+            if (index >= freqSetpoints_Min.Length)
+                throw new Exception("Index out of range (freqSetpoints_Min)"); 
+            freqSetpoints_Min[index] = value;
+        }
+
+        public int get_ResponsTimes_Max(int index)
+        {
+            if (index >= responsTimes_Max.Length)
+                return -1;
+
+            return responsTimes_Max[index];
+        }
+        public void set_ResponsTimes_Max(int index, int value)
+        {
+            if (index >= responsTimes_Max.Length)
+                throw new Exception("Index out of range (responsTimes_Max)");
+
+            responsTimes_Max[index] = value;
+        }
+
+        /// <summary>
+        /// IndexerName changes the name the indexer is compiled under, so other .NET languages see
+        /// it as ResponsTimes_Min. C# callers still write apm[i]. Only one indexer can exist on
+        /// this class, so the other arrays use get_ and set_ methods.
+        /// </summary>
+        [IndexerName("ResponsTimes_Min")]
+        public int this[int index]
+        {
+            get
+            {
+                // This returns -1 past the end, matching the get_ methods.
+                if (index >= responsTimes_Min.Length)
+                    return -1;
+
+                return responsTimes_Min[index];
+            }
+            set
+            {
+                // This throws past the end, matching the set_ methods.
+                if (index >= responsTimes_Min.Length)
+                    throw new Exception("Index out of range (responsTimes_Min)"); 
+            
+                responsTimes_Min[index] = value;
+            }
+        }
+
+        /// <summary>
+        /// A flag asking for the energy counter to be cleared. It is copied by the copy constructor
+        /// and defaults to false.
+        /// </summary>
+        public bool Reset_kWh
+        {
+            get { return reset_kWh; }
+            set { reset_kWh = value; }
+        }
+    }
+}

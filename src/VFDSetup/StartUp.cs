@@ -1,0 +1,299 @@
+namespace VFDSetup
+{
+    using System;
+    using System.ComponentModel;
+    using System.Drawing;
+    using System.Windows.Forms;
+
+    public class StartUp : Form
+    {
+        /// <summary>
+        /// Stays 0 until a radio handler runs. Measure curve starts checked without setting this.
+        /// </summary>
+        private int action = 0;
+        private Button btnCancel;
+        private Button btnContinue;
+        private ComboBox cb_MaxFreq;
+        private ComboBox cb_MinFreq;
+        private IContainer components = null;
+        /// <summary>
+        /// These codes are the values the radio handlers store in action, so they must stay equal
+        /// to the literals there.
+        /// </summary>
+        public const int _IMPORT_APM = 30;
+        public const int _IMPORT_FILE = 20;
+        public const int _MAKE_CURVE = 10;
+        public const int _MEASURE_CURVE = 40;
+        public const int _MODIFY_WORKING = 60;
+        public const int _PARAMETERS = 50;
+        private Label label1;
+        private Label label2;
+        private Label label3;
+        private Label label4;
+        private Label label5;
+        /// <summary>
+        /// Index into cb_MaxFreq, not Hz. The default 5 selects "80"; MaxFreq returns this index.
+        /// </summary>
+        private int maxFreq = 5;
+        /// <summary>
+        /// Index into cb_MinFreq, not Hz. The default 1 selects "20"; MinFreq returns this index.
+        /// </summary>
+        private int minFreq = 1;
+        private int points = 5;
+        private RadioButton radioImportAPM;
+        private RadioButton radioImportFile;
+        private RadioButton radioMakeCurve;
+        private RadioButton radioMeasureCurve;
+        private TextBox tbPoints;
+
+        public StartUp()
+        {
+            this.InitializeComponent();
+            this.tbPoints.Text = "5";
+            this.cb_MinFreq.SelectedIndex = this.minFreq;
+            this.cb_MaxFreq.SelectedIndex = this.maxFreq;
+        }
+
+        /// <summary>
+        /// Runs before the dialog closes with OK. Values are read even from disabled controls.
+        /// </summary>
+        private void btnContinue_Click(object sender, EventArgs e)
+        {
+            // Throws FormatException if the text is empty or not a whole number.
+            this.points = int.Parse(this.tbPoints.Text);
+            this.minFreq = this.cb_MinFreq.SelectedIndex;
+            this.maxFreq = this.cb_MaxFreq.SelectedIndex;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (!disposing)
+            {
+                base.Dispose(false);
+                return;
+            }
+            try
+            {
+                if (this.components != null)
+                {
+                    this.components.Dispose();
+                }
+            }
+            finally
+            {
+                base.Dispose(disposing);
+            }
+        }
+
+        private void InitializeComponent()
+        {
+            this.radioMakeCurve = new RadioButton();
+            this.radioImportFile = new RadioButton();
+            this.radioImportAPM = new RadioButton();
+            this.radioMeasureCurve = new RadioButton();
+            this.btnContinue = new Button();
+            this.btnCancel = new Button();
+            this.tbPoints = new TextBox();
+            this.label1 = new Label();
+            this.label2 = new Label();
+            this.label3 = new Label();
+            this.label4 = new Label();
+            this.label5 = new Label();
+            this.cb_MaxFreq = new ComboBox();
+            this.cb_MinFreq = new ComboBox();
+            base.SuspendLayout();
+            this.radioMakeCurve.AutoSize = true;
+            this.radioMakeCurve.Location = new Point(0x1f, 0x4b);
+            this.radioMakeCurve.Name = "radioMakeCurve";
+            this.radioMakeCurve.Size = new Size(0x52, 0x11);
+            this.radioMakeCurve.TabIndex = 0;
+            this.radioMakeCurve.Text = "Make curve";
+            this.radioMakeCurve.UseVisualStyleBackColor = true;
+            this.radioMakeCurve.CheckedChanged += new EventHandler(this.radioMakeCurve_CheckedChanged);
+            this.radioImportFile.AutoSize = true;
+            this.radioImportFile.Location = new Point(0x1f, 0x91);
+            this.radioImportFile.Name = "radioImportFile";
+            this.radioImportFile.Size = new Size(0x7b, 0x11);
+            this.radioImportFile.TabIndex = 1;
+            this.radioImportFile.Text = "Import curve from file";
+            this.radioImportFile.UseVisualStyleBackColor = true;
+            this.radioImportFile.CheckedChanged += new EventHandler(this.radioImportFile_CheckedChanged);
+            this.radioImportAPM.AutoSize = true;
+            this.radioImportAPM.Location = new Point(0x1f, 0xa9);
+            this.radioImportAPM.Name = "radioImportAPM";
+            this.radioImportAPM.Size = new Size(0x85, 0x11);
+            this.radioImportAPM.TabIndex = 2;
+            this.radioImportAPM.Text = "Import curve from APM";
+            this.radioImportAPM.UseVisualStyleBackColor = true;
+            this.radioImportAPM.Click += new EventHandler(this.radioImportFile_CheckedChanged);
+            this.radioMeasureCurve.AutoSize = true;
+            this.radioMeasureCurve.Checked = true;
+            this.radioMeasureCurve.Location = new Point(0x1f, 0x34);
+            this.radioMeasureCurve.Name = "radioMeasureCurve";
+            this.radioMeasureCurve.Size = new Size(0x60, 0x11);
+            this.radioMeasureCurve.TabIndex = 3;
+            this.radioMeasureCurve.TabStop = true;
+            this.radioMeasureCurve.Text = "Measure curve";
+            this.radioMeasureCurve.UseVisualStyleBackColor = true;
+            this.radioMeasureCurve.Click += new EventHandler(this.radioImportFile_CheckedChanged);
+            this.btnContinue.DialogResult = DialogResult.OK;
+            this.btnContinue.Location = new Point(0xc7, 0xe3);
+            this.btnContinue.Name = "btnContinue";
+            this.btnContinue.Size = new Size(0x4b, 0x17);
+            this.btnContinue.TabIndex = 4;
+            this.btnContinue.Text = "Continue ->";
+            this.btnContinue.UseVisualStyleBackColor = true;
+            this.btnContinue.Click += new EventHandler(this.btnContinue_Click);
+            this.btnCancel.DialogResult = DialogResult.Cancel;
+            this.btnCancel.Location = new Point(15, 0xe3);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new Size(0x4b, 0x17);
+            this.btnCancel.TabIndex = 5;
+            this.btnCancel.Text = "Cancel";
+            this.btnCancel.UseVisualStyleBackColor = true;
+            this.tbPoints.Enabled = false;
+            this.tbPoints.Location = new Point(0xc3, 0x31);
+            this.tbPoints.Name = "tbPoints";
+            this.tbPoints.Size = new Size(0x27, 0x14);
+            this.tbPoints.TabIndex = 6;
+            this.label1.AutoSize = true;
+            this.label1.Location = new Point(150, 0x35);
+            this.label1.Name = "label1";
+            this.label1.Size = new Size(0x2a, 13);
+            this.label1.TabIndex = 7;
+            this.label1.Text = "#points";
+            this.label2.AutoSize = true;
+            this.label2.Location = new Point(0x8a, 0x4f);
+            this.label2.Name = "label2";
+            this.label2.Size = new Size(0x33, 13);
+            this.label2.TabIndex = 9;
+            this.label2.Text = "Min Freq.";
+            this.label3.AutoSize = true;
+            this.label3.Location = new Point(0xfe, 0x4f);
+            this.label3.Name = "label3";
+            this.label3.Size = new Size(0x14, 13);
+            this.label3.TabIndex = 10;
+            this.label3.Text = "Hz";
+            this.label4.AutoSize = true;
+            this.label4.Location = new Point(0xfe, 0x69);
+            this.label4.Name = "label4";
+            this.label4.Size = new Size(0x14, 13);
+            this.label4.TabIndex = 12;
+            this.label4.Text = "Hz";
+            this.label5.AutoSize = true;
+            this.label5.Location = new Point(0x8a, 0x69);
+            this.label5.Name = "label5";
+            this.label5.Size = new Size(0x36, 13);
+            this.label5.TabIndex = 13;
+            this.label5.Text = "Max Freq.";
+            this.cb_MaxFreq.FormattingEnabled = true;
+            this.cb_MaxFreq.Items.AddRange(new object[] { "30", "40", "50", "60", "70", "80", "90", "100", "110", "120", "130", "140", "150" });
+            this.cb_MaxFreq.Location = new Point(0xc3, 0x69);
+            this.cb_MaxFreq.Name = "cb_MaxFreq";
+            this.cb_MaxFreq.Size = new Size(0x35, 0x15);
+            this.cb_MaxFreq.TabIndex = 14;
+            this.cb_MinFreq.FormattingEnabled = true;
+            this.cb_MinFreq.Items.AddRange(new object[] { "10", "20", "30", "40", "50", "60", "70", "80", "90", "100" });
+            this.cb_MinFreq.Location = new Point(0xc3, 0x4e);
+            this.cb_MinFreq.Name = "cb_MinFreq";
+            this.cb_MinFreq.Size = new Size(0x35, 0x15);
+            this.cb_MinFreq.TabIndex = 15;
+            base.AcceptButton = this.btnContinue;
+            this.AutoScaleDimensions = new SizeF(6f, 13f);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            base.CancelButton = this.btnCancel;
+            base.ClientSize = new Size(0x124, 0x111);
+            base.Controls.Add(this.cb_MinFreq);
+            base.Controls.Add(this.cb_MaxFreq);
+            base.Controls.Add(this.label5);
+            base.Controls.Add(this.label4);
+            base.Controls.Add(this.label3);
+            base.Controls.Add(this.label2);
+            base.Controls.Add(this.label1);
+            base.Controls.Add(this.tbPoints);
+            base.Controls.Add(this.btnCancel);
+            base.Controls.Add(this.btnContinue);
+            base.Controls.Add(this.radioMeasureCurve);
+            base.Controls.Add(this.radioImportAPM);
+            base.Controls.Add(this.radioImportFile);
+            base.Controls.Add(this.radioMakeCurve);
+            base.MaximizeBox = false;
+            base.MinimizeBox = false;
+            base.Name = "StartUp";
+            this.SizeGripStyle = SizeGripStyle.Hide;
+            base.StartPosition = FormStartPosition.CenterParent;
+            this.Text = "StartUp";
+            base.ResumeLayout(false);
+            base.PerformLayout();
+        }
+
+        public int Action
+        {
+            get
+            {
+                return this.action;
+            }
+        }
+
+        public int MaxFreq
+        {
+            get
+            {
+                return this.maxFreq;
+            }
+        }
+
+        public int MinFreq
+        {
+            get
+            {
+                return this.minFreq;
+            }
+        }
+
+        public int Points
+        {
+            get
+            {
+                return this.points;
+            }
+        }
+
+        /// <summary>
+        /// Shared by Import file (CheckedChanged), Import APM and Measure curve (Click). Everything
+        /// is disabled first, and only Measure re-enables the frequency choices.
+        /// </summary>
+        private void radioImportFile_CheckedChanged(object sender, EventArgs e)
+        {
+            this.tbPoints.Enabled = false;
+            this.cb_MinFreq.Enabled = false;
+            this.cb_MaxFreq.Enabled = false;
+            RadioButton button = (RadioButton) sender;
+            if (button.Equals(this.radioImportFile))
+            {
+                this.action = 20;
+            }
+            else if (button.Equals(this.radioImportAPM))
+            {
+                this.action = 30;
+            }
+            else
+            {
+                this.action = 40;
+                this.cb_MinFreq.Enabled = true;
+                this.cb_MaxFreq.Enabled = true;
+            }
+        }
+
+        /// <summary>
+        /// Make curve is the only choice that enables the point count.
+        /// </summary>
+        private void radioMakeCurve_CheckedChanged(object sender, EventArgs e)
+        {
+            this.tbPoints.Enabled = true;
+            this.cb_MinFreq.Enabled = true;
+            this.cb_MaxFreq.Enabled = true;
+            this.action = 10;
+        }
+    }
+}
