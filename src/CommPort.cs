@@ -39,6 +39,8 @@ partial class CommPort : IDisposable
 
     public Telegram GetIncoming()
     {
+        AsynchronousReader(SP, null);
+
         // Tail is read once and stored only after wrapping, so other threads never see it equal to
         // _nTelegrams.
         int iTail = Tail;

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Runtime.CompilerServices;
+using System.Text;
 
 namespace VFDSetup
 {
@@ -368,6 +370,112 @@ namespace VFDSetup
         {
             get { return reset_kWh; }
             set { reset_kWh = value; }
+        }
+
+        /// <summary>
+        /// Equal settings, the kWh count and the reset flag aside; setpoint slots are compared up
+        /// to noOfSetpoints, since the copy constructor copies only those.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            APM other = obj as APM;
+            if (other == null || id != other.id || voltage != other.voltage || ts != other.ts ||
+                limit_1 != other.limit_1 || limit_2 != other.limit_2 || p1Max != other.p1Max ||
+                p1Max_zoom != other.p1Max_zoom || currentRange != other.currentRange ||
+                maxFrequency != other.maxFrequency || minFrequency != other.minFrequency ||
+                divider != other.divider || frequencyInput != other.frequencyInput ||
+                blocking != other.blocking || blockingTime != other.blockingTime ||
+                dFdt != other.dFdt || noOfSetpoints != other.noOfSetpoints)
+                return false;
+
+            for (int i = 0; i < noOfSetpoints; i++)
+            {
+                if (get_Points_Frequency(i) != other.get_Points_Frequency(i) ||
+                    get_Points_Power(i) != other.get_Points_Power(i) ||
+                    get_PowerSetpoints_Max(i) != other.get_PowerSetpoints_Max(i) ||
+                    get_PowerSetpoints_Min(i) != other.get_PowerSetpoints_Min(i) ||
+                    get_FreqSetpoints_Max(i) != other.get_FreqSetpoints_Max(i) ||
+                    get_FreqSetpoints_Min(i) != other.get_FreqSetpoints_Min(i) ||
+                    get_ResponsTimes_Max(i) != other.get_ResponsTimes_Max(i) ||
+                    this[i] != other[i])
+                    return false;
+            }
+            return true;
+        }
+
+        public override int GetHashCode()
+        {
+            return id.GetHashCode() ^ noOfSetpoints;
+        }
+
+        /// <summary>
+        /// The 22 parameter telegrams carry 132 payload bytes, six each in their bytes 1 to 6:
+        /// the ID in 16 characters, the other scalars in two bytes each and kWh in four, then the
+        /// eight values of each of the ten setpoint slots, one byte each.
+        /// </summary>
+        public void CopyToTelegram(Telegram t, int n)
+        {
+            byte[] b = ToBytes();
+            for (int i = 0; i < 6; i++)
+                t[i + 1] = b[6 * n + i];
+        }
+
+        /// <summary>
+        /// Takes telegram n's six payload bytes into the settings, by the layout above.
+        /// </summary>
+        public void CopyFromTelegram(Telegram t, int n)
+        {
+            byte[] b = ToBytes();
+            for (int i = 0; i < 6; i++)
+                b[6 * n + i] = (byte)t[i + 1];
+
+            BinaryReader r = new BinaryReader(new MemoryStream(b), Encoding.ASCII);
+            id = new String(r.ReadChars(16)).TrimEnd('\0');
+            voltage = r.ReadInt16();
+            ts = r.ReadInt16();
+            limit_1 = r.ReadInt16();
+            limit_2 = r.ReadInt16();
+            p1Max = r.ReadInt16();
+            p1Max_zoom = r.ReadInt16();
+            currentRange = r.ReadInt16();
+            maxFrequency = r.ReadInt16();
+            minFrequency = r.ReadInt16();
+            divider = r.ReadInt16();
+            frequencyInput = r.ReadInt16();
+            blocking = r.ReadInt16();
+            blockingTime = r.ReadInt16();
+            dFdt = r.ReadInt16();
+            reset_kWh = r.ReadInt16() != 0;
+            noOfSetpoints = r.ReadInt16();
+            kWh = r.ReadInt32();
+            for (int i = 0; i < 10; i++)
+            {
+                points_Frequency[i] = r.ReadByte();
+                points_Power[i] = r.ReadByte();
+                powerSetpoints_Max[i] = r.ReadByte();
+                powerSetpoints_Min[i] = r.ReadByte();
+                freqSetpoints_Max[i] = r.ReadByte();
+                freqSetpoints_Min[i] = r.ReadByte();
+                responsTimes_Max[i] = r.ReadByte();
+                responsTimes_Min[i] = r.ReadByte();
+            }
+        }
+
+        private byte[] ToBytes()
+        {
+            MemoryStream ms = new MemoryStream(132);
+            BinaryWriter w = new BinaryWriter(ms, Encoding.ASCII);
+            w.Write(id.PadRight(16, '\0').ToCharArray(), 0, 16);
+            foreach (int v in new int[] { voltage, ts, limit_1, limit_2, p1Max, p1Max_zoom, currentRange,
+                maxFrequency, minFrequency, divider, frequencyInput, blocking, blockingTime, dFdt,
+                reset_kWh ? 1 : 0, noOfSetpoints })
+                w.Write((short)v);
+            w.Write(kWh);
+            for (int i = 0; i < 10; i++)
+                foreach (int[] a in new int[][] { points_Frequency, points_Power, powerSetpoints_Max,
+                    powerSetpoints_Min, freqSetpoints_Max, freqSetpoints_Min, responsTimes_Max, responsTimes_Min })
+                    w.Write((byte)a[i]);
+            return ms.ToArray();
         }
     }
 }

@@ -125,8 +125,7 @@ namespace VFDSetup
 
 		private void ChangePoints_Load(object sender, System.EventArgs e)
 		{
-			// apm is never assigned in the shown code, so it must be set before the form loads or
-			// this throws.
+			// apm is assigned by CopyAPM2Form, which is called before the form is shown.
 			lbl_ID.Text=apm.Id;
 		}
 	}

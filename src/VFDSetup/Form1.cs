@@ -186,6 +186,186 @@ namespace VFDSetup
                 stopAtAlarmToolStripMenuItem.Checked = false;
         }
 
+        private void timer1_Tick(object sender, EventArgs e)
+        {
+            if (config.Free == false)
+                return;
+
+            if (bWaitForParameters == true && ++nTimeoutOnReception > _RECEPTION_TIMEOUT)
+            {
+                bWaitForParameters = false;
+                this.Cursor = Cursors.Default;
+                MessageBox.Show("Timeout on receiving parameters!", "Timeout");
+            }
+
+            iConnected++;
+            Telegram _tegIn = Port.GetIncoming();
+            while (_tegIn != null)
+            {
+                if (_tegIn.Decode())
+                {
+                    if (_tegIn.ID == _CMD_MEASUREMENTS)
+                    {
+                        // Power in %, frequency in Hz, then the status bits: max alarm, min alarm,
+                        // active, limits disabled.
+                        iConnected = 0;
+                        iPower = _tegIn[1];
+                        iFrequency = _tegIn[2];
+                        tb_Power.Text = iPower.ToString();
+                        tb_Frequency.Text = iFrequency.ToString();
+                        btn_MaxAlarm.Checked = (_tegIn[3] & 0x01) != 0;
+                        btn_MinAlarm.Checked = (_tegIn[3] & 0x02) != 0;
+                        menu_APMActive.Text = (_tegIn[3] & 0x04) != 0 ? "APM Active" : "APM Inactive";
+                        menu_APMActive.BackColor = (_tegIn[3] & 0x04) != 0 ? Color.Green : Color.Red;
+                        if (bMeasureCurve == true)
+                            dlgMeasureCurve.ShowMeasurement(iFrequency, iPower);
+                        if (bParametersAskedFor_OnStartup == false)
+                        {
+                            this.SendTelegram(_TEL_REQUEST);
+                            bParametersAskedFor_OnStartup = true;
+                        }
+
+                        if (bStop == false)
+                        {
+                            // y positions on Form1_Paint's axes
+                            Curve[curveHead] = _X_AXIS - 4 * iPower;
+                            Frequency[curveHead] = _X_AXIS - iFrequency * 40 / 15;
+                            Setpoint_Max[curveHead] = 0;
+                            Setpoint_Min[curveHead] = 0;
+                            if (apm.get_FreqSetpoints_Max(0) != 0)
+                            {
+                                Setpoint_Max[curveHead] = _X_AXIS - 4 * ComputeSetpoint_Max(iFrequency);
+                                Setpoint_Min[curveHead] = _X_AXIS - 4 * ComputeSetpoint_Min(iFrequency);
+                            }
+                            Disabled[curveHead] = _tegIn[3] & 0x08;
+                            UpdateCurve();
+                            if (++curveHead >= 600)
+                                curveHead = 0;
+
+                            if (iStop > 0 || (config.StopAtAlarm == true && (_tegIn[3] & 0x03) != 0))
+                            {
+                                if (++iStop > _STOP_DELAY)
+                                {
+                                    bStop = true;
+                                    iStop = 0;
+                                }
+                            }
+                        }
+                    }
+                    else if ((bWaitForParameters == true || bParametersReceived_OnStartup == false) && ParametersReceived(_tegIn))
+                    {
+                        bParametersReceived_OnStartup = true;
+                        lbl_ID.Text = apm.Id;
+                        Invalidate();
+                        if (bWaitForParameters == true)
+                        {
+                            bWaitForParameters = false;
+                            this.Cursor = Cursors.Default;
+                            BeginInvoke(new MethodInvoker(ActivateParameters));
+                        }
+                    }
+                }
+                _tegIn = Port.GetIncoming();
+            }
+
+            if (iConnected > _CONNECTED_TIMEOUT)
+            {
+                tb_Power.Text = "- -";
+                tb_Frequency.Text = "- -";
+            }
+        }
+
+        // Goes on with the action of the menu that asked for the parameters. It runs outside
+        // timer1's tick, so that timer1 goes on feeding the Measure Curve dialog.
+        private void ActivateParameters()
+        {
+            if (iAction == StartUp._MEASURE_CURVE)
+            {
+                dlgMeasureCurve = new MeasureCurve();
+                dlgMeasureCurve.CopyAPM2Form(apm);
+                bMeasureCurve = true;
+                DialogResult result = dlgMeasureCurve.ShowDialog();
+                bMeasureCurve = false;
+                if (result != DialogResult.OK)
+                    return;
+
+                // Setpoints on the measured points: the max line above and the min line below
+                // each by the default share, with the default response time.
+                dlgMeasureCurve.CopyForm2APM(apm);
+                for (Int32 i = 0; i < apm.NoOfSetpoints; i++)
+                {
+                    apm.set_FreqSetpoints_Max(i, apm.get_Points_Frequency(i));
+                    apm.set_FreqSetpoints_Min(i, apm.get_Points_Frequency(i));
+                    apm.set_PowerSetpoints_Max(i, apm.get_Points_Power(i) * (100 + APM._DEFAULT_MIN) / 100);
+                    apm.set_PowerSetpoints_Min(i, apm.get_Points_Power(i) * APM._DEFAULT_MAX / 100);
+                    apm.set_ResponsTimes_Max(i, APM._DEFAULT_TR);
+                    apm[i] = APM._DEFAULT_TR;
+                }
+            }
+
+            if (iAction == StartUp._IMPORT_APM || iAction == StartUp._PARAMETERS)
+            {
+                dlgParams = new Parameters();
+                dlgParams.CopyAPM2Dialog(apm);
+                if (dlgParams.ShowDialog() != DialogResult.OK)
+                    return;
+                dlgParams.CopyDialog2APM(apm);
+            }
+
+            if (iAction != StartUp._PARAMETERS)
+            {
+                dlgChangePoints = new ChangePoints();
+                dlgChangePoints.CopyAPM2Form(apm);
+                if (dlgChangePoints.ShowDialog() != DialogResult.OK)
+                    return;
+                dlgChangePoints.CopyForm2APM(apm);
+            }
+
+            Cursor = Cursors.WaitCursor;
+            this.SendTelegram(_TEL_PARAMS_1);
+            this.bChanged = true;
+        }
+
+        // Sends one telegram; the parameter telegrams carry apm's settings. _TEL_PARAMS_1 starts
+        // an upload: timer2 sends the rest, then timer4 verifies.
+        private void SendTelegram(Int32 id)
+        {
+            if (config.Free == false)
+                return;
+
+            Telegram t = new Telegram();
+            t.ID = id;
+            if (id >= _TEL_PARAMS_1 && id <= _TEL_PARAMS_22)
+                apm.CopyToTelegram(t, id - _TEL_PARAMS_1);
+            t.Encode();
+
+            byte[] bytes = new byte[10];
+            for (Int32 i = 0; i < 9; i++)
+                bytes[i] = (byte)t[i];
+            bytes[9] = Telegram._iTelegramEnd;
+            Port.WriteArray(bytes);
+
+            if (id == _TEL_PARAMS_1)
+            {
+                timer1.Enabled = false;
+                nTelegramNo = _TEL_PARAMS_2;
+                timer2.Enabled = true;
+            }
+        }
+
+        // Puts a parameter telegram into apm; true on the last one.
+        private bool ParametersReceived(Telegram t)
+        {
+            if (t.ID < _TEL_PARAMS_1 || t.ID > _TEL_PARAMS_22)
+                return false;
+
+            if (t.ID == _TEL_PARAMS_1)
+                iTelegramsReceived = 0;
+            iTelegramsReceived++;
+            apm.CopyFromTelegram(t, t.ID - _TEL_PARAMS_1);
+            return t.ID == _TEL_PARAMS_22;
+        }
+
         private void timer2_Tick(object sender, EventArgs e)
         {
             this.SendTelegram(nTelegramNo);
@@ -483,6 +663,7 @@ namespace VFDSetup
                 placeDest,                                      // Destination
                 sizeImg,                                        // Size
                 CopyPixelOperation.SourceCopy);                 // Shifting
+            gfx.FillRectangle(SystemBrushes.Control, 678, _TOP, 1, 399);   // Column 679 holds the y axis
 
             index = this.curveHead;
             if (index != 0)

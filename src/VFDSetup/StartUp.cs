@@ -7,10 +7,7 @@ namespace VFDSetup
 
     public class StartUp : Form
     {
-        /// <summary>
-        /// Stays 0 until a radio handler runs. Measure curve starts checked without setting this.
-        /// </summary>
-        private int action = 0;
+        private int action = _MEASURE_CURVE;
         private Button btnCancel;
         private Button btnContinue;
         private ComboBox cb_MaxFreq;
