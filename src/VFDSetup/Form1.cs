@@ -465,6 +465,7 @@ namespace VFDSetup
                 this.Cursor = Cursors.Default;
                 timer4.Enabled = false;
                 timer1.Enabled = true;
+                apm = new APM(apm_copy);
                 MessageBox.Show("Timeout on receiving parameters!", "Timeout");
             }
 
