@@ -423,7 +423,7 @@ namespace VFDSetup
             {
                 this.Cursor = Cursors.Default;
                 timer3.Enabled = false;
-                szPort = "COM" + (String)timer3.Tag;
+                szPort = timer3.Tag.Equals("0") ? config.Port : "COM" + (String)timer3.Tag;   // "0": the open port answered
                 config.Port = szPort;
                 com_COM1.Checked = false;
                 com_COM2.Checked = false;

@@ -208,6 +208,12 @@ public class Form1Tests : IDisposable
             Assert.True(Line.Until(() => Get<ToolStripMenuItem>(form, "com_COM3").Checked, 15000));
             Assert.Equal("COM3", Setting(Config(), "Port"));
             Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "APM450"));
+
+            // Again, while the port that is open answers.
+            Get<ToolStripMenuItem>(form, "com_Autoconnect").PerformClick();
+            Assert.True(Line.Until(() => !Get<Timer>(form, "timer3").Enabled));
+            Assert.True(Get<ToolStripMenuItem>(form, "com_COM3").Checked);
+            Assert.Equal("COM3", Setting(Config(), "Port"));
         }
     }
 
