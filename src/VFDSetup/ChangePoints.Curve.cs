@@ -26,37 +26,9 @@ namespace VFDSetup
 			Graphics g=e.Graphics;
 			int i;
 			Pen p=new Pen(Color.Black);
-			p.Width=1;
-			//main axis
-			g.DrawLine(p,_Y_AXIS,60,_Y_AXIS,505);
-			g.DrawLine(p,75,65,_Y_AXIS,60);
-			g.DrawLine(p,85,65,_Y_AXIS,60);
-			g.DrawLine(p,75,_X_AXIS,720,_X_AXIS);
-			g.DrawLine(p,715,495,720,_X_AXIS);
-			g.DrawLine(p,715,505,720,_X_AXIS);
-			//legend
-			Font f=new Font("Arial",12,GraphicsUnit.Pixel);
-			SolidBrush s=new SolidBrush(Color.Black);
-			StringFormat sf=new StringFormat();
-			sf.Alignment=StringAlignment.Far;
-			sf.LineAlignment=StringAlignment.Center;
-			for(i=460;i>=_TOP;i=i-_SPACE){
-				g.DrawLine(p,75,i,85,i);
-				g.DrawString(((460-i)/4+10).ToString(),f,s,new Point(70,i),sf);
-			}
-			sf.Alignment=StringAlignment.Center;
-			sf.LineAlignment=StringAlignment.Near;
 			int f_div=(apm.MaxFrequency-apm.MinFrequency+2);
 			int f_min=(apm.MinFrequency+1)*10;
-			int f_max=f_min+f_div;
-			for(i=140;i<=_RIGHT;i=i+60){
-				g.DrawLine(p,i,495,i,505);
-				g.DrawString(f_max.ToString(),f,s,new Point(i,510),sf);
-				f_max=f_max+f_div;
-			}
-			g.DrawString("Power [kW%]",f,s,80,45,sf);
-			sf.Alignment=StringAlignment.Near;
-			g.DrawString("Freq.[Hz]",f,s,720,510,sf);
+			MeasureCurve.DrawAxes(g,apm);
 			//measured curve, max and min line with their screen positions
 			double d=600.0/(f_div*10);
 			Pen pRed=new Pen(Color.Red);
@@ -79,7 +51,7 @@ namespace VFDSetup
 			}
 			//frequency and power of the point being dragged
 			if(oldlbl!=null)
-				g.DrawString(oldlbl,f,s,oldpoint_x,oldpoint_y);
+				g.DrawString(oldlbl,new Font("Arial",12,GraphicsUnit.Pixel),Brushes.Black,oldpoint_x,oldpoint_y);
 		}
 		#endregion
 		#region Event Handlers

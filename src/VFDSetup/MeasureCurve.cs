@@ -258,6 +258,29 @@ namespace VFDSetup
 		private void MeasureCurve_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
 			Graphics g=e.Graphics;
+			Pen p=new Pen(Color.Black);
+			int f_div=(apm.MaxFrequency-apm.MinFrequency+2);
+			int f_min=(apm.MinFrequency+1)*10;
+			DrawAxes(g,apm);
+			//draw set points
+			Pen pRed=new Pen(Color.Red);
+			pRed.Width=2;
+			double d;
+			// Same scale as ShowMeasurement, since f_div * 10 equals f_max - f_min there.
+			d=600.0/(f_div*10);
+			for(int j=0;j<=points;j++){
+				for(int k=0;k<Measurements[j];k++){
+					g.DrawRectangle(p,(int)((Frequency[j][k]-f_min)*d)+_Y_AXIS,(125-Power[j][k])<<2,2,2);
+				}
+				// Only the current setpoint's marker depends on bSet; earlier ones were already
+				// fixed.
+				if(j<points ||bSet)
+					g.DrawEllipse(pRed,(int)((this.Points_Frequency[j]-f_min)*d)+_Y_AXIS-2,498-(Points_Power[j]<<2),4,4);
+			}
+		}
+		// The axes and their scale, which ChangePoints shares.
+		internal static void DrawAxes(Graphics g,APM apm)
+		{
 			int i;
 			Pen p=new Pen(Color.Black);
 			p.Width=1;
@@ -292,21 +315,6 @@ namespace VFDSetup
 			g.DrawString("Power [kW%]",f,s,80,45,sf);
 			sf.Alignment=StringAlignment.Near;
 			g.DrawString("Freq.[Hz]",f,s,720,510,sf);
-			//draw set points
-			Pen pRed=new Pen(Color.Red);
-			pRed.Width=2;
-			double d;
-			// Same scale as ShowMeasurement, since f_div * 10 equals f_max - f_min there.
-			d=600.0/(f_div*10);
-			for(int j=0;j<=points;j++){
-				for(int k=0;k<Measurements[j];k++){
-					g.DrawRectangle(p,(int)((Frequency[j][k]-f_min)*d)+_Y_AXIS,(125-Power[j][k])<<2,2,2);
-				}
-				// Only the current setpoint's marker depends on bSet; earlier ones were already
-				// fixed.
-				if(j<points ||bSet)
-					g.DrawEllipse(pRed,(int)((this.Points_Frequency[j]-f_min)*d)+_Y_AXIS-2,498-(Points_Power[j]<<2),4,4);
-			}
 		}
 		#endregion
 		#region Event Handlers

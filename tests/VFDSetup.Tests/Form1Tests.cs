@@ -31,6 +31,15 @@ public class Form1Tests : IDisposable
         return form;
     }
 
+    // The program on the device stand-in, once it shows the device's ID.
+    Form1 StartOnDevice(Line line)
+    {
+        line.StartDevice();
+        Form1 form = Start();
+        Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "APM450"));
+        return form;
+    }
+
     // A form left open would go on reading a line that is gone.
     public void Dispose()
     {
@@ -109,9 +118,7 @@ public class Form1Tests : IDisposable
     {
         using (Line line = new Line())
         {
-            line.StartDevice();
-            Form1 form = Start();
-            Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "APM450"));
+            Form1 form = StartOnDevice(line);
             line.Type("50 40");
             Assert.True(Line.Until(() => Get<TextBox>(form, "tb_Power").Text == "50" && Get<TextBox>(form, "tb_Frequency").Text == "40"));
             int last = (Get<int>(form, "curveHead") + 599) % 600;
@@ -238,9 +245,7 @@ public class Form1Tests : IDisposable
     {
         using (Line line = new Line())
         {
-            line.StartDevice();
-            Form1 form = Start();
-            Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "APM450"));
+            Form1 form = StartOnDevice(line);
             List<string> captions = new List<string>();
             using (Answer(f =>
             {
@@ -269,9 +274,7 @@ public class Form1Tests : IDisposable
     {
         using (Line line = new Line())
         {
-            line.StartDevice();
-            Form1 form = Start();
-            Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "APM450"));
+            Form1 form = StartOnDevice(line);
             List<string> captions = new List<string>();
             using (Answer(f => { if (f.GetType().Name == "DialogForm") FileName(f).Text = Path.Combine(line.Folder, "APM450.vfd"); Accept(f, captions); }))
                 Get<ToolStripMenuItem>(form, "Menu_Save").PerformClick();
@@ -312,9 +315,7 @@ public class Form1Tests : IDisposable
     {
         using (Line line = new Line())
         {
-            line.StartDevice();
-            Form1 form = Start();
-            Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "APM450"));
+            Form1 form = StartOnDevice(line);
             List<string> captions = new List<string>();
             List<Type> dialogs = new List<Type>();
             using (Answer(f =>
@@ -339,9 +340,7 @@ public class Form1Tests : IDisposable
     {
         using (Line line = new Line())
         {
-            line.StartDevice();
-            Form1 form = Start();
-            Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "APM450"));
+            Form1 form = StartOnDevice(line);
             List<string> captions = new List<string>();
             string[] script = { "40 30", "", "S", "N", "50 45", "", "S", "N", "60 60", "", "S", "P" };
             int step = 0;
@@ -377,9 +376,7 @@ public class Form1Tests : IDisposable
     {
         using (Line line = new Line())
         {
-            line.StartDevice();
-            Form1 form = Start();
-            Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "APM450"));
+            Form1 form = StartOnDevice(line);
             List<string> captions = new List<string>();
             using (Answer(f =>
             {
@@ -401,9 +398,7 @@ public class Form1Tests : IDisposable
     {
         using (Line line = new Line())
         {
-            line.StartDevice();
-            Form1 form = Start();
-            Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "APM450"));
+            Form1 form = StartOnDevice(line);
             List<string> captions = new List<string>();
             using (Answer(f =>
             {
