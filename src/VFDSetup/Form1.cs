@@ -886,6 +886,11 @@ namespace VFDSetup
                 config.Free = false;
                 MessageBox.Show(item.Text + " occupied!", "Error");
             }
+            catch (IOException)
+            {
+                config.Free = false;
+                MessageBox.Show(item.Text + " does not exist." + "\n" + "Please select another COM-port.", "Error");
+            }
 
             com_COM1.Checked = false;
             com_COM2.Checked = false;

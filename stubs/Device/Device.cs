@@ -57,7 +57,7 @@ class Device
     static APM Factory()
     {
         APM apm = new APM();
-        apm.Id = "APM450";
+        apm.Id = "PUMP 1";
         apm.MinFrequency = 1;
         apm.MaxFrequency = 5;
         apm.NoOfSetpoints = 5;

@@ -36,7 +36,7 @@ public class Form1Tests : IDisposable
     {
         line.StartDevice();
         Form1 form = Start();
-        Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "APM450"));
+        Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "PUMP 1"));
         return form;
     }
 
@@ -108,7 +108,7 @@ public class Form1Tests : IDisposable
             Assert.Equal("COM8", Get<ToolStripMenuItem>(form, "com_COM8").Text);
             Assert.Equal(new Size(740, 570), form.ClientSize);
             Assert.Equal("COM1", Setting(Config(), "Port"));
-            Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "APM450"));
+            Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "PUMP 1"));
             Assert.True(Get<bool>(form, "bParametersReceived_OnStartup"));
         }
     }
@@ -196,8 +196,12 @@ public class Form1Tests : IDisposable
         {
             line.StartDevice("COM2");
             Form1 form = Start();
+            List<string> captions = new List<string>();
+            using (Answer(f => Accept(f, captions)))
+                Get<ToolStripMenuItem>(form, "com_COM5").PerformClick();
+            Assert.Equal(new[] { "Error" }, captions);
             Get<ToolStripMenuItem>(form, "com_COM2").PerformClick();
-            Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "APM450"));
+            Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "PUMP 1"));
             Assert.True(Get<ToolStripMenuItem>(form, "com_COM2").Checked);
             Assert.False(Get<ToolStripMenuItem>(form, "com_COM1").Checked);
             Assert.Equal("COM2", Setting(Config(), "Port"));
@@ -214,7 +218,7 @@ public class Form1Tests : IDisposable
             Get<ToolStripMenuItem>(form, "com_Autoconnect").PerformClick();
             Assert.True(Line.Until(() => Get<ToolStripMenuItem>(form, "com_COM3").Checked, 15000));
             Assert.Equal("COM3", Setting(Config(), "Port"));
-            Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "APM450"));
+            Assert.True(Line.Until(() => Get<Label>(form, "lbl_ID").Text == "PUMP 1"));
 
             // Again, while the port that is open answers.
             Get<ToolStripMenuItem>(form, "com_Autoconnect").PerformClick();
@@ -276,10 +280,10 @@ public class Form1Tests : IDisposable
         {
             Form1 form = StartOnDevice(line);
             List<string> captions = new List<string>();
-            using (Answer(f => { if (f.GetType().Name == "DialogForm") FileName(f).Text = Path.Combine(line.Folder, "APM450.vfd"); Accept(f, captions); }))
+            using (Answer(f => { if (f.GetType().Name == "DialogForm") FileName(f).Text = Path.Combine(line.Folder, "PUMP 1.vfd"); Accept(f, captions); }))
                 Get<ToolStripMenuItem>(form, "Menu_Save").PerformClick();
             APM saved;
-            using (FileStream fs = File.OpenRead("APM450.vfd"))
+            using (FileStream fs = File.OpenRead("PUMP 1.vfd"))
                 saved = (APM)new BinaryFormatter().Deserialize(fs);
             Assert.Equal(Apm(form), saved);
 
@@ -289,7 +293,7 @@ public class Form1Tests : IDisposable
                 if (f is StartUp)
                     Priv.Get<RadioButton>(f, "radioImportFile").Checked = true;
                 else if (f.GetType().Name == "DialogForm")
-                    FileName(f).Text = Path.Combine(line.Folder, "APM450.vfd");
+                    FileName(f).Text = Path.Combine(line.Folder, "PUMP 1.vfd");
                 Accept(f, captions);
             }))
             {
@@ -433,7 +437,7 @@ public class Form1Tests : IDisposable
                 Get<ToolStripMenuItem>(form, "modifyToolStripMenuItem").PerformClick();
                 Assert.True(Line.Until(() => id != null));
             }
-            Assert.Equal("APM450", id);
+            Assert.Equal("PUMP 1", id);
         }
     }
 
