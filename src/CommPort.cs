@@ -63,8 +63,8 @@ partial class CommPort : IDisposable
 
     protected virtual void Dispose(bool b)
     {
-        // Dispose of managed resources
-        if (b)
+        // Dispose of managed resources, once
+        if (b && SP != null)
         {
             SP.Close();
             // A new delegate for the same method and object compares equal, so this removes the

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 using System.Text;
 
 namespace VFDSetup
@@ -476,6 +477,19 @@ namespace VFDSetup
                     powerSetpoints_Min, freqSetpoints_Max, freqSetpoints_Min, responsTimes_Max, responsTimes_Min })
                     w.Write((byte)a[i]);
             return ms.ToArray();
+        }
+    }
+
+    /// <summary>
+    /// Lets a parameter file bring APM objects alone, whatever other types it names.
+    /// </summary>
+    internal sealed class APMBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            if (typeName == typeof(APM).FullName)
+                return typeof(APM);
+            throw new SerializationException("Not a parameter file (" + typeName + ")");
         }
     }
 }

@@ -151,11 +151,17 @@ namespace VFDSetup
             FileStream fs;
             fs = new FileStream("VFDSetup.cnf", FileMode.OpenOrCreate, FileAccess.ReadWrite);
             BinaryFormatter bf = new BinaryFormatter(); 
-            if (fs.Length != 0)
-                config = (Config)bf.Deserialize(fs);
-            else
-                bf.Serialize(fs, config);
-            fs.Close();
+            try
+            {
+                if (fs.Length != 0)
+                    config = (Config)bf.Deserialize(fs);
+                else
+                    bf.Serialize(fs, config);
+            }
+            finally
+            {
+                fs.Close();
+            }
 
             for (Int32 i = 0; i < comPorts.Length; i++)
             {
@@ -393,6 +399,9 @@ namespace VFDSetup
                     this.Cursor = Cursors.Default;
                     timer3.Enabled = false;
                     MessageBox.Show("APM450 not found on any port", "Auto connect");
+                    foreach (ToolStripMenuItem item in new ToolStripMenuItem[] { com_COM1, com_COM2, com_COM3, com_COM4, com_COM5, com_COM6, com_COM7, com_COM8 })
+                        if (item.Checked)
+                            com_COM1_Click(item, EventArgs.Empty);              // Back to the configured port
                 }
                 else
                 {
@@ -588,12 +597,26 @@ namespace VFDSetup
                     openFileDialog.Filter = "Parameter files (*.vfd)|*.vfd";
                     if (openFileDialog.ShowDialog() == DialogResult.OK)
                     {
-                        fs = new FileStream(openFileDialog.FileName, FileMode.OpenOrCreate, FileAccess.ReadWrite);
-                        BinaryFormatter bf = new BinaryFormatter();
-                        if (fs.Length == 0)
-                            throw new Exception("File not found (Import)");
-                        this.apm = (APM)bf.Deserialize(fs);
-                        fs.Close();
+                        fs = null;
+                        try
+                        {
+                            fs = new FileStream(openFileDialog.FileName, FileMode.Open, FileAccess.Read);
+                            BinaryFormatter bf = new BinaryFormatter();
+                            bf.Binder = new APMBinder();                    // A parameter file holds an APM alone
+                            if (fs.Length == 0)
+                                throw new Exception("File not found (Import)");
+                            this.apm = (APM)bf.Deserialize(fs);
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message, "Error");
+                            return;
+                        }
+                        finally
+                        {
+                            if (fs != null)
+                                fs.Close();
+                        }
                         dlgParams = new Parameters();
                         dlgParams.CopyAPM2Dialog(apm);
                         if (dlgParams.ShowDialog() == DialogResult.OK)

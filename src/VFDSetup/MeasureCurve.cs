@@ -62,8 +62,7 @@ namespace VFDSetup
 		}
 		public void CopyForm2APM(APM output){
 			output.NoOfSetpoints=apm.NoOfSetpoints;
-			// The bound is inclusive, so NoOfSetpoints + 1 entries are copied.
-			for(int i=0;i<=this.apm.NoOfSetpoints;i++){
+			for(int i=0;i<this.apm.NoOfSetpoints;i++){
 				output.set_Points_Frequency(i,apm.get_Points_Frequency(i));
 				output.set_Points_Power(i,apm.get_Points_Power(i));
 			}
@@ -97,6 +96,7 @@ namespace VFDSetup
 			// 
 			// btn_Set
 			// 
+			this.btn_Set.Enabled = false;
 			this.btn_Set.Location = new System.Drawing.Point(45, 615);
 			this.btn_Set.Name = "btn_Set";
 			this.btn_Set.Size = new System.Drawing.Size(75, 23);
@@ -108,6 +108,7 @@ namespace VFDSetup
 			// 
 			// btn_New
 			// 
+			this.btn_New.Enabled = false;
 			this.btn_New.Location = new System.Drawing.Point(127, 614);
 			this.btn_New.Name = "btn_New";
 			this.btn_New.Size = new System.Drawing.Size(75, 23);
@@ -120,6 +121,7 @@ namespace VFDSetup
 			// btn_Setpoints
 			// 
 			this.btn_Setpoints.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.btn_Setpoints.Enabled = false;
 			this.btn_Setpoints.Location = new System.Drawing.Point(249, 615);
 			this.btn_Setpoints.Name = "btn_Setpoints";
 			this.btn_Setpoints.Size = new System.Drawing.Size(75, 23);
@@ -229,7 +231,7 @@ namespace VFDSetup
 			}else{
 				btn_Setpoints.Enabled=true;
 			}
-			if(this.bSet){
+			if(this.bSet && this.points<9){
 				btn_New.Enabled=true;
 			}else{
 				btn_New.Enabled=false;
@@ -238,15 +240,18 @@ namespace VFDSetup
 			// Maps power 100 to y 100 and 0 to y 500, four pixels per percent.
 			old_y=(125-p)*4;
 			g.DrawRectangle(p2,old_x,old_y,2,2);
+			p2.Dispose();
+			p1.Dispose();
+			g.Dispose();
 			//save in arrays
 			Power[this.points][this.measurement]=p;
 			Frequency[this.points][this.measurement]=f;
 			this.measurement++;
 			// The buffer is a 16-slot ring; Measurements counts filled slots, up to 16.
-			if(this.measurement>15)
-				this.measurement=0;
 			if(this.measurement>Measurements[this.points])
 				Measurements[this.points]=this.measurement;
+			if(this.measurement>15)
+				this.measurement=0;
 		}
 		#endregion
 		#region Event Handlers
@@ -277,6 +282,8 @@ namespace VFDSetup
 				if(j<points ||bSet)
 					g.DrawEllipse(pRed,(int)((this.Points_Frequency[j]-f_min)*d)+_Y_AXIS-2,498-(Points_Power[j]<<2),4,4);
 			}
+			pRed.Dispose();
+			p.Dispose();
 		}
 		// The axes and their scale, which ChangePoints shares.
 		internal static void DrawAxes(Graphics g,APM apm)
@@ -315,6 +322,10 @@ namespace VFDSetup
 			g.DrawString("Power [kW%]",f,s,80,45,sf);
 			sf.Alignment=StringAlignment.Near;
 			g.DrawString("Freq.[Hz]",f,s,720,510,sf);
+			sf.Dispose();
+			s.Dispose();
+			f.Dispose();
+			p.Dispose();
 		}
 		#endregion
 		#region Event Handlers
@@ -331,11 +342,15 @@ namespace VFDSetup
 			this.Refresh();
 		}
 		private void btn_New_Click(object sender, System.EventArgs e){
-			// points reaches at most 9 before Power and Frequency run out of rows.
+			// points reaches at most 9, the last row of Power and Frequency. The new setpoint's
+			// readings start at slot 0; the next reading enables Set, and a reading after Set, New.
 			this.points=this.points+1;
 			this.Power[this.points]=new int[16];
 			this.Frequency[this.points]=new int[16];
+			this.measurement=0;
 			this.bSet=false;
+			btn_Set.Enabled=false;
+			btn_New.Enabled=false;
 			this.Refresh();
 		}
 		private void btn_Setpoints_Click(object sender, System.EventArgs e){
@@ -344,7 +359,7 @@ namespace VFDSetup
 			if(this.bSet)
 				this.points=this.points+1;
 			this.apm.NoOfSetpoints=this.points;
-			for(int i=0;i<=this.points;i++){
+			for(int i=0;i<this.points;i++){
 				this.apm.set_Points_Frequency(i,Points_Frequency[i]);
 				this.apm.set_Points_Power(i,Points_Power[i]);
 			}

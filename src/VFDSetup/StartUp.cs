@@ -52,14 +52,20 @@ namespace VFDSetup
         }
 
         /// <summary>
-        /// Runs before the dialog closes with OK. Values are read even from disabled controls.
+        /// Takes the values and closes the dialog with OK. The frequencies are read even from
+        /// disabled controls.
         /// </summary>
         private void btnContinue_Click(object sender, EventArgs e)
         {
-            // Throws FormatException if the text is empty or not a whole number.
-            this.points = int.Parse(this.tbPoints.Text);
+            // Make curve needs 2 to 10 points; else the dialog stays open.
+            if (this.action == _MAKE_CURVE && (!int.TryParse(this.tbPoints.Text, out this.points) || this.points < 2 || this.points > 10))
+            {
+                MessageBox.Show("#points must be a whole number from 2 to 10.", "Error");
+                return;
+            }
             this.minFreq = this.cb_MinFreq.SelectedIndex;
             this.maxFreq = this.cb_MaxFreq.SelectedIndex;
+            this.DialogResult = DialogResult.OK;
         }
 
         protected override void Dispose(bool disposing)
@@ -133,7 +139,7 @@ namespace VFDSetup
             this.radioMeasureCurve.Text = "Measure curve";
             this.radioMeasureCurve.UseVisualStyleBackColor = true;
             this.radioMeasureCurve.Click += new EventHandler(this.radioImportFile_CheckedChanged);
-            this.btnContinue.DialogResult = DialogResult.OK;
+            this.btnContinue.DialogResult = DialogResult.None;
             this.btnContinue.Location = new Point(0xc7, 0xe3);
             this.btnContinue.Name = "btnContinue";
             this.btnContinue.Size = new Size(0x4b, 0x17);
@@ -183,12 +189,14 @@ namespace VFDSetup
             this.label5.Size = new Size(0x36, 13);
             this.label5.TabIndex = 13;
             this.label5.Text = "Max Freq.";
+            this.cb_MaxFreq.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cb_MaxFreq.FormattingEnabled = true;
             this.cb_MaxFreq.Items.AddRange(new object[] { "30", "40", "50", "60", "70", "80", "90", "100", "110", "120", "130", "140", "150" });
             this.cb_MaxFreq.Location = new Point(0xc3, 0x69);
             this.cb_MaxFreq.Name = "cb_MaxFreq";
             this.cb_MaxFreq.Size = new Size(0x35, 0x15);
             this.cb_MaxFreq.TabIndex = 14;
+            this.cb_MinFreq.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cb_MinFreq.FormattingEnabled = true;
             this.cb_MinFreq.Items.AddRange(new object[] { "10", "20", "30", "40", "50", "60", "70", "80", "90", "100" });
             this.cb_MinFreq.Location = new Point(0xc3, 0x4e);

@@ -251,12 +251,14 @@ public class Form1Tests : IDisposable
         {
             Form1 form = StartOnDevice(line);
             List<string> captions = new List<string>();
+            string points = "x";
             using (Answer(f =>
             {
                 if (f is StartUp)
                 {
                     Priv.Get<RadioButton>(f, "radioMakeCurve").Checked = true;
-                    Priv.Get<TextBox>(f, "tbPoints").Text = "4";
+                    Priv.Get<TextBox>(f, "tbPoints").Text = points;
+                    points = "4";
                 }
                 Accept(f, captions);
             }))
@@ -264,7 +266,8 @@ public class Form1Tests : IDisposable
                 Get<ToolStripMenuItem>(form, "NewCurveToolStripMenuItem").PerformClick();
                 Assert.True(Line.Until(() => Uploaded(form), 10000));
             }
-            Assert.Empty(captions);
+            // A count that is no number is refused, and the dialog stays for another.
+            Assert.Equal(new[] { "Error" }, captions);
             APM apm = Apm(form);
             Assert.Equal(4, apm.NoOfSetpoints);
             Assert.Equal(new[] { 20, 40, 60, 80 }, new[] { apm.get_FreqSetpoints_Max(0), apm.get_FreqSetpoints_Max(1), apm.get_FreqSetpoints_Max(2), apm.get_FreqSetpoints_Max(3) });
@@ -301,6 +304,21 @@ public class Form1Tests : IDisposable
                 Assert.True(Line.Until(() => Uploaded(form), 10000));
             }
             Assert.Empty(captions);
+            Assert.Equal(saved, Apm(form));
+
+            // A missing file, and one that holds no parameters, are refused, and nothing is made.
+            foreach (string name in new[] { "none.vfd", "VFDSetup.cnf" })
+                using (Answer(f =>
+                {
+                    if (f is StartUp)
+                        Priv.Get<RadioButton>(f, "radioImportFile").Checked = true;
+                    else if (f.GetType().Name == "DialogForm")
+                        FileName(f).Text = Path.Combine(line.Folder, name);
+                    Accept(f, captions);
+                }))
+                    Get<ToolStripMenuItem>(form, "NewCurveToolStripMenuItem").PerformClick();
+            Assert.Equal(new[] { "Error", "Error" }, captions);
+            Assert.False(File.Exists("none.vfd"));
             Assert.Equal(saved, Apm(form));
         }
     }
@@ -372,6 +390,28 @@ public class Form1Tests : IDisposable
             Assert.Equal(new[] { 48, 60, 72 }, new[] { apm.get_PowerSetpoints_Max(0), apm.get_PowerSetpoints_Max(1), apm.get_PowerSetpoints_Max(2) });
             Assert.Equal(new[] { 32, 40, 48 }, new[] { apm.get_PowerSetpoints_Min(0), apm.get_PowerSetpoints_Min(1), apm.get_PowerSetpoints_Min(2) });
             Assert.Equal(APM._DEFAULT_TR, apm[2]);
+
+            // By hand: Set before a reading and New twice do nothing, and ten points are the most.
+            MeasureCurve m = new MeasureCurve();
+            m.CopyAPM2Form(new APM());
+            m.Show();
+            Action<Keys> key = k => Priv.Call(m, "MeasureCurve_KeyUp", m, new KeyEventArgs(k));
+            for (int i = 0; i < 10; i++)
+            {
+                key(Keys.S);
+                m.ShowMeasurement(20 + 5 * i, 10 + i);
+                key(Keys.N);
+                key(Keys.S);
+                m.ShowMeasurement(20 + 5 * i, 10 + i);
+                key(Keys.N);
+                key(Keys.N);
+            }
+            Priv.Get<Button>(m, "btn_Setpoints").PerformClick();
+            apm = new APM();
+            m.CopyForm2APM(apm);
+            m.Dispose();
+            Assert.Equal(10, apm.NoOfSetpoints);
+            Assert.Equal(new[] { 20, 65, 10, 19 }, new[] { apm.get_Points_Frequency(0), apm.get_Points_Frequency(9), apm.get_Points_Power(0), apm.get_Points_Power(9) });
         }
     }
 
