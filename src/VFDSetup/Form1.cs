@@ -542,7 +542,7 @@ namespace VFDSetup
             if (dlgStart.ShowDialog() == DialogResult.OK)
             {
                 this.iAction = dlgStart.Action;
-                if (dlgStart.Action == 10)
+                if (dlgStart.Action == StartUp._MAKE_CURVE)
                 {
                     apm.NoOfSetpoints = dlgStart.Points;              // Recieved from the form
                     apm.MinFrequency = dlgStart.MinFreq;
@@ -557,23 +557,23 @@ namespace VFDSetup
                         dlgParams.CopyDialog2APM(apm);
 
                         // Construct setpoint line based on initial values
-                        Int32 iFreqIncrement = 60 / (apm.NoOfSetpoints - 1);
-                        Int32 iPowerIncrement = (2 - apm.MinFrequency + apm.MaxFrequency) * 10 / (apm.NoOfSetpoints - 1);
+                        Int32 iPowerIncrement = 60 / (apm.NoOfSetpoints - 1);
+                        Int32 iFreqIncrement = (2 - apm.MinFrequency + apm.MaxFrequency) * 10 / (apm.NoOfSetpoints - 1);
                         Int32 iFreqConstruct = 0;
-                        Int32 iPowerConstruct = _CONNECTED_TIMEOUT;
+                        Int32 iPowerConstruct = 30;
                         Int32 setPoint = 0;
                         for (; setPoint < apm.NoOfSetpoints - 1; setPoint++)
                         {
                             apm.set_PowerSetpoints_Max(setPoint, iPowerConstruct);
-                            apm.set_PowerSetpoints_Min(setPoint, apm.get_PowerSetpoints_Max(setPoint) - _SPACE);
+                            apm.set_PowerSetpoints_Min(setPoint, apm.get_PowerSetpoints_Max(setPoint) - 20);
                             apm.set_FreqSetpoints_Max(setPoint, (apm.MinFrequency + 1) * 10 + iFreqConstruct);
                             apm.set_FreqSetpoints_Min(setPoint, apm.get_FreqSetpoints_Max(setPoint));
-                            iFreqConstruct += iPowerIncrement;
-                            iPowerConstruct += iFreqIncrement;
+                            iFreqConstruct += iFreqIncrement;
+                            iPowerConstruct += iPowerIncrement;
                         }
 
                         apm.set_PowerSetpoints_Max(setPoint, 90);
-                        apm.set_PowerSetpoints_Min(setPoint, _RECEPTION_TIMEOUT);
+                        apm.set_PowerSetpoints_Min(setPoint, 70);
                         apm.set_FreqSetpoints_Max(setPoint, (apm.MaxFrequency + 3) * 10);
                         apm.set_FreqSetpoints_Min(setPoint, apm.get_FreqSetpoints_Max(setPoint));
 
@@ -589,7 +589,7 @@ namespace VFDSetup
                         }
                     }
                 }
-                else if (dlgStart.Action == _SPACE)
+                else if (dlgStart.Action == StartUp._IMPORT_FILE)
                 {
                     var openFileDialog = new OpenFileDialog();
                     openFileDialog.CheckFileExists = false;
@@ -634,7 +634,7 @@ namespace VFDSetup
                         }
                     }
                 }
-                else if (dlgStart.Action == _CONNECTED_TIMEOUT)
+                else if (dlgStart.Action == StartUp._IMPORT_APM)
                 {
                     this.SendTelegram(_TEL_REQUEST);
                     this.bWaitForParameters = true;
@@ -988,7 +988,7 @@ namespace VFDSetup
 
         private void modifyWorkingToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.iAction = 60;
+            this.iAction = StartUp._MODIFY_WORKING;
             this.SendTelegram(_TEL_REQUEST);
             this.bWaitForParameters = true;
             this.nTimeoutOnReception = 0;
@@ -998,7 +998,7 @@ namespace VFDSetup
         private void modifyToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.SendTelegram(_TEL_REQUEST);
-            this.iAction = _STOP_DELAY;
+            this.iAction = StartUp._PARAMETERS;
             this.bWaitForParameters = true;
             this.nTimeoutOnReception = 0;
             Cursor = Cursors.WaitCursor;

@@ -14,8 +14,7 @@ namespace VFDSetup
         private ComboBox cb_MinFreq;
         private IContainer components = null;
         /// <summary>
-        /// These codes are the values the radio handlers store in action, so they must stay equal
-        /// to the literals there.
+        /// The codes the radio handlers store in action.
         /// </summary>
         public const int _IMPORT_APM = 30;
         public const int _IMPORT_FILE = 20;
@@ -276,15 +275,15 @@ namespace VFDSetup
             RadioButton button = (RadioButton) sender;
             if (button.Equals(this.radioImportFile))
             {
-                this.action = 20;
+                this.action = _IMPORT_FILE;
             }
             else if (button.Equals(this.radioImportAPM))
             {
-                this.action = 30;
+                this.action = _IMPORT_APM;
             }
             else
             {
-                this.action = 40;
+                this.action = _MEASURE_CURVE;
                 this.cb_MinFreq.Enabled = true;
                 this.cb_MaxFreq.Enabled = true;
             }
@@ -298,7 +297,7 @@ namespace VFDSetup
             this.tbPoints.Enabled = true;
             this.cb_MinFreq.Enabled = true;
             this.cb_MaxFreq.Enabled = true;
-            this.action = 10;
+            this.action = _MAKE_CURVE;
         }
     }
 }
