@@ -18,7 +18,7 @@ namespace VFDSetup
         const Int32     _STOP_DELAY = 50;
 
         const Int32     _CMD_MEASUREMENTS = 0xc8;
-        const Int32     _TH = 0x1e0;
+        const Int32     _TH = 480;
         const Int32     _TEL_PARAMS_1 = 0xc9;
         const Int32     _TEL_PARAMS_2 = 0xca;
         const Int32     _TEL_PARAMS_3 = 0xcb;
@@ -51,12 +51,12 @@ namespace VFDSetup
         const Int32     _TEL_RESET_kWh = 0xe6;
         const Int32     _TEL_DEFAULTS = 0xe7;
 
-        const Int32     _TOP        = 0x64;
-        const Int32     _Y_AXIS     = 0x2a8;
-        const Int32     _X_AXIS     = 0x1f4;
-        const Int32     _LEFT       = 0x50;
-        const Int32     _ARROW      = 0x5;
-        const Int32     _SPACE      = 0x14;
+        const Int32     _TOP        = 100;
+        const Int32     _Y_AXIS     = 680;
+        const Int32     _X_AXIS     = 500;
+        const Int32     _LEFT       = 80;
+        const Int32     _ARROW      = 5;
+        const Int32     _SPACE      = 20;
 
         StartUp dlgStart;
         Parameters dlgParams;
@@ -802,7 +802,7 @@ namespace VFDSetup
             for (j = 10, y = _X_AXIS - 40; y >= _TOP; y -= 40, j += 10)        // Y-axis
             {
                 gfx.DrawLine(blackPen, new Point(_Y_AXIS, y), new Point(_Y_AXIS + _ARROW, y));
-                gfx.DrawString(j.ToString(), arialFont, blackBrush, new Point(0x2b2, y), strFormat);
+                gfx.DrawString(j.ToString(), arialFont, blackBrush, new Point(690, y), strFormat);
             }
 
             strFormat.Alignment = StringAlignment.Far;
@@ -816,8 +816,8 @@ namespace VFDSetup
             strFormat.LineAlignment = StringAlignment.Near;
             for (i = -10, Val = _Y_AXIS - 100; Val >= _LEFT; Val -= 100, i = i - 10)
             {
-                gfx.DrawLine(blackPen, Val, _X_AXIS, Val, 0x1f9);
-                gfx.DrawString(i.ToString(), arialFont, blackBrush, new Point(Val, 0x1fe), strFormat);
+                gfx.DrawLine(blackPen, Val, _X_AXIS, Val, 505);
+                gfx.DrawString(i.ToString(), arialFont, blackBrush, new Point(Val, 510), strFormat);
             }
 
             gfx.DrawString("Power [kW%]", arialFont, blueBrush, _Y_AXIS, 45, strFormat);
