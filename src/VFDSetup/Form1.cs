@@ -406,8 +406,8 @@ namespace VFDSetup
                 else
                 {
                     i++;
-                    szPort = "COM" + (i).ToString();
-                    timer3.Tag = (i).ToString();
+                    szPort = "COM" + i.ToString();
+                    timer3.Tag = i.ToString();
 
                     if (config.Free == true)
                         Port.Dispose();
@@ -432,7 +432,7 @@ namespace VFDSetup
             {
                 this.Cursor = Cursors.Default;
                 timer3.Enabled = false;
-                szPort = timer3.Tag.Equals("0") ? config.Port : "COM" + (String)timer3.Tag;   // "0": the open port answered
+                szPort = timer3.Tag.Equals("0") ? config.Port : "COM" + timer3.Tag;   // "0": the open port answered
                 config.Port = szPort;
                 com_COM1.Checked = false;
                 com_COM2.Checked = false;
@@ -694,11 +694,9 @@ namespace VFDSetup
                 gfx.DrawLine(PurplePen, 677, this.Curve[index - 1], 678, this.Curve[index]);
             if (apm.get_FreqSetpoints_Max(0) != 0)
             {
-                index = this.curveHead;
                 if (index != 0)
                 {
                     gfx.DrawLine(RedPen, 677, this.Setpoint_Max[index - 1], 678, this.Setpoint_Max[index]);
-                    index = this.curveHead;
                     gfx.DrawLine(RedPen, 677, this.Setpoint_Min[index - 1], 678, this.Setpoint_Min[index]);
                 }
             }
@@ -710,51 +708,49 @@ namespace VFDSetup
         private Int32 ComputeSetpoint_Max(Int32 iFreq)
         {
             Int32 i  = 0, index = 0;
-            APM ourApm = apm;
 
-            if (iFreq > ourApm.get_FreqSetpoints_Max(0))
+            if (iFreq > apm.get_FreqSetpoints_Max(0))
             {
-                for (i = 0; i < ourApm.NoOfSetpoints; i++)
+                for (i = 0; i < apm.NoOfSetpoints; i++)
                 {
                     index = i + 1;
-                    if (iFreq <= ourApm.get_FreqSetpoints_Max(index))
+                    if (iFreq <= apm.get_FreqSetpoints_Max(index))
                         break;
                 }
             }
-            if (index == ourApm.NoOfSetpoints)
-                return (ourApm.get_PowerSetpoints_Max(index-1));
+            if (index == apm.NoOfSetpoints)
+                return (apm.get_PowerSetpoints_Max(index-1));
             else if (index == 0)
-                return (ourApm.get_PowerSetpoints_Max(0));
+                return (apm.get_PowerSetpoints_Max(0));
             else
-                return ((ourApm.get_PowerSetpoints_Max(index) - ourApm.get_PowerSetpoints_Max(index - 1)) *
-                         (iFreq - ourApm.get_FreqSetpoints_Max(index - 1)) /
-                         (ourApm.get_FreqSetpoints_Max(index) - ourApm.get_FreqSetpoints_Max(index - 1)) +
-                         ourApm.get_PowerSetpoints_Max(index - 1));
+                return ((apm.get_PowerSetpoints_Max(index) - apm.get_PowerSetpoints_Max(index - 1)) *
+                         (iFreq - apm.get_FreqSetpoints_Max(index - 1)) /
+                         (apm.get_FreqSetpoints_Max(index) - apm.get_FreqSetpoints_Max(index - 1)) +
+                         apm.get_PowerSetpoints_Max(index - 1));
         }
 
         private Int32 ComputeSetpoint_Min(Int32 iFreq)
         {
             Int32 i = 0, index = 0;
-            APM ourApm = apm;
 
-            if (iFreq > ourApm.get_FreqSetpoints_Min(0))
+            if (iFreq > apm.get_FreqSetpoints_Min(0))
             {
-                for (i = 0; i < ourApm.NoOfSetpoints; i++)
+                for (i = 0; i < apm.NoOfSetpoints; i++)
                 {
                     index = i + 1;
-                    if (iFreq <= ourApm.get_FreqSetpoints_Min(index))
+                    if (iFreq <= apm.get_FreqSetpoints_Min(index))
                         break;
                 }
             }
-            if (index == ourApm.NoOfSetpoints)
-                return (ourApm.get_PowerSetpoints_Min(index - 1));
+            if (index == apm.NoOfSetpoints)
+                return (apm.get_PowerSetpoints_Min(index - 1));
             else if (index == 0)
-                return (ourApm.get_PowerSetpoints_Min(0));
+                return (apm.get_PowerSetpoints_Min(0));
             else
-                return ((ourApm.get_PowerSetpoints_Min(index) - ourApm.get_PowerSetpoints_Min(index - 1)) *
-                         (iFreq - ourApm.get_FreqSetpoints_Min(index - 1)) /
-                         (ourApm.get_FreqSetpoints_Min(index) - ourApm.get_FreqSetpoints_Min(index - 1)) +
-                         ourApm.get_PowerSetpoints_Min(index - 1));
+                return ((apm.get_PowerSetpoints_Min(index) - apm.get_PowerSetpoints_Min(index - 1)) *
+                         (iFreq - apm.get_FreqSetpoints_Min(index - 1)) /
+                         (apm.get_FreqSetpoints_Min(index) - apm.get_FreqSetpoints_Min(index - 1)) +
+                         apm.get_PowerSetpoints_Min(index - 1));
         }
 
         private void Form1_Paint(System.Object sender, PaintEventArgs e)
@@ -969,12 +965,10 @@ namespace VFDSetup
 
         private void Form1_KeyUp(object sender, KeyEventArgs e)
         {
-            bool flag = true;
-
             if (e.KeyCode == Keys.Space)
                 SendTelegram(_TEL_RESET);
             if (e.KeyCode == Keys.Pause)
-                bStop = bStop ^ flag;
+                bStop = !bStop;
         }
 
         private void stopAtAlarmToolStripMenuItem_Click(object sender, EventArgs e)
