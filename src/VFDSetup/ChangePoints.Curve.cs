@@ -38,15 +38,15 @@ namespace VFDSetup
 			for(i=0;i<apm.NoOfSetpoints;i++){
 				if(apm.get_Points_Frequency(0)!=0){
 					curve[i]=new Point((int)((apm.get_Points_Frequency(i)-f_min)*d)+_Y_AXIS,(125-apm.get_Points_Power(i))*4);
-					g.DrawEllipse(p,((Point)curve[i]).X-2,((Point)curve[i]).Y-2,4,4);
+					g.DrawEllipse(p,curve[i].X-2,curve[i].Y-2,4,4);
 				}
 				max[i]=new Point((int)((apm.get_FreqSetpoints_Max(i)-f_min)*d)+_Y_AXIS,(125-apm.get_PowerSetpoints_Max(i))*4);
 				min[i]=new Point((int)((apm.get_FreqSetpoints_Min(i)-f_min)*d)+_Y_AXIS,(125-apm.get_PowerSetpoints_Min(i))*4);
-				g.DrawRectangle(pRed,((Point)max[i]).X-3,((Point)max[i]).Y-3,6,6);
-				g.DrawRectangle(pBlue,((Point)min[i]).X-3,((Point)min[i]).Y-3,6,6);
+				g.DrawRectangle(pRed,max[i].X-3,max[i].Y-3,6,6);
+				g.DrawRectangle(pBlue,min[i].X-3,min[i].Y-3,6,6);
 				if(i>0){
-					g.DrawLine(pRed,(Point)max[i-1],(Point)max[i]);
-					g.DrawLine(pBlue,(Point)min[i-1],(Point)min[i]);
+					g.DrawLine(pRed,max[i-1],max[i]);
+					g.DrawLine(pBlue,min[i-1],min[i]);
 				}
 			}
 			//frequency and power of the point being dragged
@@ -64,7 +64,7 @@ namespace VFDSetup
 			byPointSelected=0;
 			for(int i=0;i<apm.NoOfSetpoints;i++){
 				for(int j=1;j<=2;j++){
-					Point pt=(Point)(j==1?max[i]:min[i]);
+					Point pt=j==1?max[i]:min[i];
 					if(byPointSelected==0 && Math.Abs(e.X-pt.X)<=4 && Math.Abs(e.Y-pt.Y)<=4){
 						byPointSelected=j;
 						pointSelected=i;

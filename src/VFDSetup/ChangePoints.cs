@@ -12,9 +12,9 @@ namespace VFDSetup
 
 		private System.Windows.Forms.Label label1;
 		private APM apm;
-		private ValueType[] max;
-		private ValueType[] min;
-		private ValueType[] curve;
+		private Point[] max;
+		private Point[] min;
+		private Point[] curve;
 		private int byPointSelected;
 		private int pointSelected;
 		private int pointOffset_x,pointOffset_y;
@@ -40,9 +40,9 @@ namespace VFDSetup
 			InitializeComponent();
 
 			// Ten slots each, matching the ten setpoint arrays of MeasureCurve.
-			max=new ValueType[10];
-			min=new ValueType[10];
-			curve=new ValueType[10];
+			max=new Point[10];
+			min=new Point[10];
+			curve=new Point[10];
 			byPointSelected=0;
 		}
 

@@ -40,7 +40,7 @@ public class ChangePointsTests
         expected.set_PowerSetpoints_Max(1, 70);
         using (ChangePoints form = Shown(a))
         {
-            Point pt = (Point)Priv.Get<ValueType[]>(form, "max")[1];
+            Point pt = Priv.Get<Point[]>(form, "max")[1];
             Priv.Call(form, "ChangePoints_MouseDown", form, new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0));
             Priv.Call(form, "ChangePoints_MouseMove", form, new MouseEventArgs(MouseButtons.Left, 0, pt.X + 30, pt.Y - 40, 0));
             Priv.Call(form, "ChangePoints_MouseUp", form, new MouseEventArgs(MouseButtons.Left, 1, pt.X + 30, pt.Y - 40, 0));
@@ -56,7 +56,7 @@ public class ChangePointsTests
         using (ChangePoints form = Shown(a))
         using (Timer timer = new Timer())
         {
-            Point pt = (Point)Priv.Get<ValueType[]>(form, "min")[0];
+            Point pt = Priv.Get<Point[]>(form, "min")[0];
             timer.Interval = 100;
             timer.Tick += delegate
             {
