@@ -818,7 +818,7 @@ namespace VFDSetup
 
             gfx.DrawString("Power [kW%]", arialFont, blueBrush, _Y_AXIS, 45, strFormat);
             gfx.DrawString("Limits [kW%]", arialFont, redBrush, _Y_AXIS, 60, strFormat);
-            gfx.DrawString("Frequency [Hz]", arialFont, brownBrush, 80, 60, strFormat);
+            gfx.DrawString("Frequency [Hz]", arialFont, brownBrush, _LEFT, 60, strFormat);
             strFormat.Alignment = StringAlignment.Near;
             gfx.DrawString("Time [s]", arialFont, blackBrush, _Y_AXIS, 510, strFormat);
             if (bParametersReceived_OnStartup == true)

@@ -236,7 +236,7 @@ namespace VFDSetup
 			}else{
 				btn_New.Enabled=false;
 			}
-			old_x=(int)((f-f_min)*d)+80;
+			old_x=(int)((f-f_min)*d)+_Y_AXIS;
 			// Maps power 100 to y 100 and 0 to y 500, four pixels per percent.
 			old_y=(125-p)*4;
 			g.DrawRectangle(p2,old_x,old_y,2,2);
@@ -319,7 +319,7 @@ namespace VFDSetup
 				g.DrawString(f_max.ToString(),f,s,new Point(i,510),sf);
 				f_max=f_max+f_div;
 			}
-			g.DrawString("Power [kW%]",f,s,80,45,sf);
+			g.DrawString("Power [kW%]",f,s,_Y_AXIS,45,sf);
 			sf.Alignment=StringAlignment.Near;
 			g.DrawString("Freq.[Hz]",f,s,720,510,sf);
 			sf.Dispose();
