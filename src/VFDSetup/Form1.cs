@@ -675,7 +675,7 @@ namespace VFDSetup
             Int32 index;
             Graphics gfx = CreateGraphics();
             Pen RedPen = new Pen(Color.Red);
-            Pen PurplePen = new Pen(Color.Blue);
+            Pen BluePen = new Pen(Color.Blue);
             Point placeSrc = new Point();
             placeSrc.X = 81;
             placeSrc.Y = _TOP;
@@ -691,7 +691,7 @@ namespace VFDSetup
 
             index = this.curveHead;
             if (index != 0)
-                gfx.DrawLine(PurplePen, 677, this.Curve[index - 1], 678, this.Curve[index]);
+                gfx.DrawLine(BluePen, 677, this.Curve[index - 1], 678, this.Curve[index]);
             if (apm.get_FreqSetpoints_Max(0) != 0)
             {
                 if (index != 0)
@@ -701,7 +701,7 @@ namespace VFDSetup
                 }
             }
             gfx.Dispose();
-            PurplePen.Dispose();
+            BluePen.Dispose();
             RedPen.Dispose();
         }
 
